@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using EnvDTE80;
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 using ZalriLio.SharedSSMS.Interface;
 using ZalriLio.SharedSSMS.Util;
 

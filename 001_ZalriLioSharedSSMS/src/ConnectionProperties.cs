@@ -1,5 +1,5 @@
 using System;
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 using ZalriLio.SharedSSMS.Interface;
 
 namespace ZalriLio.SharedSSMS

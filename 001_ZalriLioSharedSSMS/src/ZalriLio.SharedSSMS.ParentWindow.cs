@@ -13,7 +13,7 @@ namespace ZalriLio.SharedSSMS {
         /// </summary>
         public ParentWindow(DTE dte) {
             // ReSharper disable once SuspiciousTypeConversion.Global
-            AssignHandle(new IntPtr(((EnvDTE._DTE)dte).MainWindow.HWnd));
+            AssignHandle(((EnvDTE._DTE)dte).MainWindow.HWnd);
         }
     }
 }

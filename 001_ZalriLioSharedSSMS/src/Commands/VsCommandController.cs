@@ -361,7 +361,7 @@ namespace ZalriLio.SharedSSMS.Commands
 				m_Log.Debug(string.Format("Existing DTE command not found for prompt command {0}", forPromptCommand), e);
 			}
 
-			if (createMode != CreateMode.NoCreate && dteCommand == null)
+			if (createMode != CreateMode.DoNotCreate && dteCommand == null)
 			{
 				// 2. Either the DTE command doesn't exist or we want to recreate it
 				dteCommand = CreateCommand(forPromptCommand);

@@ -1,5 +1,5 @@
 using System.Data.SqlClient;
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 
 namespace ZalriLio.SharedSSMS.Interface
 {

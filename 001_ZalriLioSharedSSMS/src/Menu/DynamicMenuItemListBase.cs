@@ -1,4 +1,4 @@
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 using ZalriLio.SharedSSMS.Interface;
 using ZalriLio.SharedSSMS.ObjectExplorer;
 

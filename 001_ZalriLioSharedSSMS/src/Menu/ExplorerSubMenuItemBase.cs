@@ -1,5 +1,5 @@
 using System;
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 using ZalriLio.SharedSSMS.Interface;
 using ZalriLio.SharedSSMS.ObjectExplorer;
 

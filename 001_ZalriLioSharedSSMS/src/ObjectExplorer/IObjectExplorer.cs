@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using EnvDTE80;
 using ZalriLio.SharedSSMS.Interface;
 using ZalriLio.SharedSSMS.ObjectExplorer.Names;
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 
 namespace ZalriLio.SharedSSMS.ObjectExplorer
 {

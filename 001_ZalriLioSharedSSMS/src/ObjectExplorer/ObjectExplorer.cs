@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using EnvDTE80;
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 using ZalriLio.SharedSSMS.Interface;
 using ZalriLio.SharedSSMS.ObjectExplorer.Names;
 using ZalriLio.SharedSSMS.Util;

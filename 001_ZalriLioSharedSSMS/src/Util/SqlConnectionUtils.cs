@@ -1,7 +1,7 @@
 using System.Data;
 using System.Data.Common;
 using ZalriLio.Shared.Utils;
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 
 namespace ZalriLio.SharedSSMS.Util
 {

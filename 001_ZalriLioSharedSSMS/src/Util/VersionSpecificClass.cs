@@ -1,4 +1,4 @@
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 using ZalriLio.SharedSSMS.Util;
 
 namespace ZalriLio.SharedSSMS.Util

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 using ZalriLio.SharedSSMS.ObjectExplorer.NodeSelection;
 
 namespace ZalriLio.SharedSSMS.ObjectExplorer.Names

@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 
 namespace ZalriLio.SharedSSMS.ObjectExplorer.Names
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 using ZalriLio.SharedSSMS.ObjectExplorer.NodeSelection;
 
 namespace ZalriLio.SharedSSMS.ObjectExplorer.Names

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ZalriLio.SharedSSMS.ObjectExplorer.NodeSelection;
-using ZalriLio.Shared.Utils.SmartAssembly;
+using SmartAssembly.Attributes;
 
 namespace ZalriLio.SharedSSMS.ObjectExplorer.Names {
     /// <summary>

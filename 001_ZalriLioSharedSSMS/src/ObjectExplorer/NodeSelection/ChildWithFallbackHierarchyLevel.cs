@@ -17,7 +17,7 @@ namespace ZalriLio.SharedSSMS.ObjectExplorer.NodeSelection
         {
         }
 
-        public ChildWithFallbackHierarchyLevel(string schema, string name, IObjectExplorerHierarchyLevel[] fallbackHierarchy)
+        public ChildWithFallbackHierarchyLevel(string schema, string name, params IObjectExplorerHierarchyLevel[] fallbackHierarchy)
         {
             m_Schema = schema;
             m_Name = name;

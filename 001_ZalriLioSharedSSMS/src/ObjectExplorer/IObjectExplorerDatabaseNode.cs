@@ -1,0 +1,9 @@
+namespace ZalriLio.SharedSSMS.ObjectExplorer
+{
+    /// <summary>
+    /// Node for a database itself; DatabaseName names it.
+    /// </summary>
+    public interface IObjectExplorerDatabaseNode : IObjectExplorerNodeWithAssociatedDatabase
+    {
+    }
+}
