@@ -30,11 +30,10 @@ namespace ZalriLio.SIPFramework.Utils
                     // Entries are stored as one string joined with ';', so an item containing ';'
                     // splits into several on read.
                     string val = (string)key.GetValue(c_ZalriLioToolbarItems);
-                    if (val == null)
+                    // An empty stored string is an empty list, not a list holding one empty entry.
+                    if (String.IsNullOrEmpty(val))
                         return items;
 
-                    // An empty stored string yields a list holding one empty entry, not an empty
-                    // list.
                     return val.Split(';').ToList();
                 }
             }
