@@ -30,12 +30,12 @@ namespace ZalriLio.SharedSSMS.Commands
 		}
 
 		/// <summary>
-		/// The defaults are applied where reset is asked for or the command has no bindings yet;
-		/// the command is then fetched again from the shell.
+		/// The defaults are applied where reset is asked for or the command is new (no existing
+		/// bindings were read); the command is then fetched again from the shell.
 		/// </summary>
 		public Command UpdateBindings(Command command, object[] existingBindings, string[] defaultBindings, bool reset)
 		{
-			if (!reset && existingBindings != null && existingBindings.Length > 0)
+			if (!reset && existingBindings != null)
 			{
 				m_Log.DebugFormat("Keeping the bindings of {0}", command.Name);
 				return command;

@@ -111,11 +111,10 @@ namespace ZalriLio.SharedSSMS.QueryWindowContextMenu
         public ContextMenuBuilder(DTE2 dte, IVSCommandSource commandSource, Func<Type, ILog> getLog)
         {
             m_Dte = dte;
-            // One base builder serves all menus: each Into call yields the builder for that bar,
-            // collected into the list.
-            var builder = new VSMenuBuilderBase((Commands2) dte.Commands, commandSource, getLog);
+            // Each menu gets a base builder of its own, pointed at that bar by Into.
             m_EditorContextMenus =
-                new CommandBarProvider(m_Dte).EditorContextMenus.Select<Microsoft.VisualStudio.CommandBars.CommandBar, IMenuBuilder>(builder.Into).ToList();
+                new CommandBarProvider(m_Dte).EditorContextMenus.Select<Microsoft.VisualStudio.CommandBars.CommandBar, IMenuBuilder>(
+                    bar => new VSMenuBuilderBase((Commands2) dte.Commands, commandSource, getLog).Into(bar)).ToList();
         }
     }
 }
