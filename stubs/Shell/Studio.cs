@@ -21,6 +21,7 @@ namespace SqlWorkbench.Shell
 		public Studio()
 		{
 			m_MainWindow = new StudioWindow(new Form { Text = "Microsoft SQL Server Management Studio" });
+			AddUIShell();
 		}
 
 		/// <summary>
