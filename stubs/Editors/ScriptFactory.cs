@@ -1,0 +1,19 @@
+// Stand-in: part of the plain stand-in for SSMS's query editors (see README.md), not SSMS's own code.
+using System.Runtime.InteropServices;
+using Microsoft.SqlServer.Management.Smo.RegSvrEnum;
+
+namespace Microsoft.SqlServer.Management.UI.VSIntegration.Editors
+{
+	/// <summary>
+	/// SSMS's query windows.
+	/// </summary>
+	[Guid("973966e9-d563-4985-8a8f-bac89249ea27")]
+	public class ScriptFactory
+	{
+		/// <summary>
+		/// The connection of the active query window, set as a query window becomes active; null
+		/// while none is.
+		/// </summary>
+		public UIConnectionInfo CurrentlyActiveWndConnectionInfo { get; set; }
+	}
+}
