@@ -20,7 +20,7 @@ namespace SqlWorkbench.Shell
 
 		public Studio()
 		{
-			m_MainWindow = new StudioWindow(new Form { Text = "Microsoft SQL Server Management Studio" });
+			m_MainWindow = new StudioWindow(new Form { Text = "Microsoft SQL Server Management Studio", Width = 900, Height = 600 });
 		}
 
 		/// <summary>
