@@ -9,7 +9,7 @@ namespace SqlWorkbench.Shell
 {
 	/// <summary>
 	/// The shell's application object, the plain side of the DTE2 that add-ins get; its services
-	/// are handed out through the OLE IServiceProvider by guid.
+	/// are handed out through the OLE IServiceProvider by guid, its packages started first.
 	/// </summary>
 	[StandIn(typeof(DTE2), typeof(Microsoft.VisualStudio.OLE.Interop.IServiceProvider))]
 	public partial class Studio
@@ -44,6 +44,7 @@ namespace SqlWorkbench.Shell
 
 		public int QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
 		{
+			StartPackages();
 			object service;
 			if (!m_Services.TryGetValue(guidService, out service))
 			{
