@@ -82,7 +82,7 @@ namespace ZalriLio.SharedSSMS.Tests
 			Assert.Same(ConnectionProperties.InvalidConnection, ConnectionManager.FocusedObjectConnectionProperties(m_Studio.Dte));
 			ObjectExplorer.ObjectExplorer.Select(new DatabaseName("srv1", "Sales"), "Data Source=srv1;Integrated Security=true");
 			Assert.Equal("Server: srv1 Database: Sales IntegratedSecurity: True", ConnectionManager.FocusedObjectConnectionProperties(m_Studio.Dte).ToString());
-			m_Studio.ScriptFactory.CurrentlyActiveWndConnectionInfo = StandInHost.Connection("srv2", "sa", "Reports");
+			m_Studio.ScriptFactory.CreateNewBlankScript(StandInHost.Connection("srv2", "sa", "Reports"));
 			Assert.Equal("Server: srv2 Database: Reports IntegratedSecurity: False", ConnectionManager.FocusedObjectConnectionProperties(m_Studio.Dte).ToString());
 		}
 

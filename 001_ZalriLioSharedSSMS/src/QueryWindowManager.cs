@@ -26,13 +26,11 @@ namespace ZalriLio.SharedSSMS
 
         public static TextWriter CreateNewQueryWindow(DTE2 application, string connectionString, string scriptName, Control control, NameGenerationStrategy nameGenerationStrategy)
         {
-            // The control and strategy arguments are not forwarded; null and DeferToSsms are
-            // passed instead.
-            return Implementation.CreateNewQueryWindow(application, connectionString, scriptName, null, NameGenerationStrategy.DeferToSsms);
+            return Implementation.CreateNewQueryWindow(application, connectionString, scriptName, control, nameGenerationStrategy);
         }
 
         /// <summary>
-        /// Unlike the overloads above, this passes the caller's control and naming strategy through
+        /// Unlike the first overload above, this passes the caller's control and naming strategy through
         /// to the implementation.
         /// </summary>
         public static TextWriter CreateNewPimpedQueryWindow(DTE2 application, IConnectionProperties connectionProperties, string scriptName, Control control, NameGenerationStrategy strategy)

@@ -18,6 +18,7 @@ namespace ZalriLio.SharedSSMS.VersionSpecific
     {
         private const string c_DatabaseOption = "DATABASE";
         private const int c_WindowsAuthentication = 0;
+        private const int c_SqlServerAuthentication = 1;
 
         public event EventHandler<SsmsConnectionDialogClosedEventArgs> ConnectionDialogClosed;
         public event EventHandler<SsmsConnectionDialogOpenedEventArgs> ConnectionDialogOpened;
@@ -100,6 +101,24 @@ namespace ZalriLio.SharedSSMS.VersionSpecific
                            ApplicationName = connection.ApplicationName,
                            ServerType = connection.ServerType
                        };
+        }
+
+        /// <summary>
+        /// Connection properties as SSMS's connection info: the inverse of GetConnectionProperties.
+        /// </summary>
+        internal static UIConnectionInfo GetUIConnectionInfo(IConnectionProperties connection)
+        {
+            var connectionInfo = new UIConnectionInfo
+                                     {
+                                         ServerName = connection.ServerName,
+                                         AuthenticationType = connection.IntegratedSecurity ? c_WindowsAuthentication : c_SqlServerAuthentication,
+                                         UserName = connection.UserName,
+                                         Password = connection.Password,
+                                         ApplicationName = connection.ApplicationName,
+                                         ServerType = connection.ServerType
+                                     };
+            connectionInfo.AdvancedOptions[c_DatabaseOption] = connection.DatabaseName;
+            return connectionInfo;
         }
     }
 }

@@ -48,7 +48,7 @@ namespace SqlWorkbench.Shell
 			m_ObjectExplorer = new ObjectExplorerService();
 			m_MainWindow.Form.Controls.Add(m_ObjectExplorer.Tree);
 			AddService(typeof(IObjectExplorerService), m_ObjectExplorer);
-			m_ScriptFactory = new ScriptFactory();
+			m_ScriptFactory = new ScriptFactory(this);
 			AddService(typeof(ScriptFactory), m_ScriptFactory);
 			ServiceCache.ServiceProvider = this;
 		}

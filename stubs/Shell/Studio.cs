@@ -43,6 +43,7 @@ namespace SqlWorkbench.Shell
 
 		public int QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
 		{
+			StartPackages();
 			object service;
 			if (!m_Services.TryGetValue(guidService, out service))
 			{

@@ -33,5 +33,15 @@ namespace SqlWorkbench.Shell
 			get { return m_Form.Text; }
 			set { m_Form.Text = value; }
 		}
+
+		/// <summary>
+		/// "Document" for a document's window, "Tool" for a tool window.
+		/// </summary>
+		public string Kind { get; set; }
+
+		/// <summary>
+		/// The document that a document's window shows; null in other windows.
+		/// </summary>
+		public StudioDocument Document { get; set; }
 	}
 }
