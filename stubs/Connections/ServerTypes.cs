@@ -8,6 +8,6 @@ namespace Microsoft.SqlServer.Management.UI.ConnectionDlg
 	/// </summary>
 	public static class ServerTypes
 	{
-		public static readonly Guid SqlServer = new Guid("8c91a03d-f9b4-46c0-a305-b5dcc79ff907");
+		public static readonly Guid SqlServer = new Guid("c5d74101-029e-4e6f-a30e-24a8952373d7");
 	}
 }

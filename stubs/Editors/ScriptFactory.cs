@@ -8,7 +8,7 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.Editors
 	/// <summary>
 	/// SSMS's query windows.
 	/// </summary>
-	[Guid("973966e9-d563-4985-8a8f-bac89249ea27")]
+	[Guid("b94a7f4a-cc3a-47a1-9ee0-501c8f73c104")]
 	public class ScriptFactory
 	{
 		private readonly Studio m_Studio;

@@ -10,7 +10,7 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 	/// The shell's Object Explorer: a tree of the connected servers. The shell finds its services by
 	/// guid.
 	/// </summary>
-	[Guid("a6f3b935-3854-4ad1-bb9a-75e3734c41d5")]
+	[Guid("bb4ead8c-f521-46ec-8baf-2f459ba3288f")]
 	public interface IObjectExplorerService
 	{
 		TreeView Tree { get; }

@@ -44,6 +44,8 @@ namespace SqlWorkbench.Shell
 			document.ActiveWindow.Form.MdiParent = m_MainWindow.Form;
 			document.ActiveWindow.Caption = String.Format(c_QueryNameFormat, ++m_LastQueryNumber);
 			m_Documents.Add(document);
+			document.ActiveWindow.Form.Activated += delegate { Activate(document.ActiveWindow); };
+			document.ActiveWindow.Form.Show();
 			Activate(document.ActiveWindow);
 		}
 
