@@ -1,9 +1,10 @@
 #!/usr/bin/env bash
-# Builds everything and runs all tests under Mono and Xvfb; the last line reads "N passed, N failed".
+# Builds everything (the tests and the example) and runs all tests under Mono and Xvfb; the last line reads "N passed, N failed".
 set -u
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build tests/ZalriLio.SharedSSMS.Tests.csproj -nologo -v q || exit 1
+dotnet build examples/ZalriLio.SharedSSMS.Example -nologo -v q || exit 1
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472" -name xunit.console.exe | head -n 1)
 out=$(mktemp)
 xvfb-run -a mono "$runner" tests/bin/Debug/net48/ZalriLio.SharedSSMS.Tests.dll -noshadow "$@" 2>&1 | tee "$out"
