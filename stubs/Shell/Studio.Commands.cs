@@ -8,8 +8,12 @@ namespace SqlWorkbench.Shell
 	/// </summary>
 	public partial class Studio
 	{
+		/// <summary>
+		/// The menus that the shell starts with; any other bar is a toolbar.
+		/// </summary>
+		private static readonly string[] s_Menus = { "MenuBar", "Tools", "SQL Files Editor Context" };
 		private readonly StudioCommands m_Commands = new StudioCommands();
-		private readonly StudioCommandBars m_CommandBars = new StudioCommandBars("MenuBar", "Tools", "SQL Files Editor Context");
+		private readonly StudioCommandBars m_CommandBars = new StudioCommandBars(s_Menus);
 
 		public StudioCommands Commands
 		{

@@ -10,8 +10,6 @@ namespace SqlWorkbench.Shell
 	/// </summary>
 	public partial class Studio
 	{
-		private static readonly string[] s_Menus = { "MenuBar", "Tools", "SQL Files Editor Context" };
-
 		/// <summary>
 		/// Shows the main window and runs it until it is closed.
 		/// </summary>
