@@ -133,6 +133,26 @@ namespace ZalriLio.SharedSSMS.Tests
 		}
 
 		[Fact]
+		public void HookUpEvents_WithoutADte_InABareShell()
+		{
+			var studio = new Studio();
+			var connections = 0;
+			EventHandler<ObjectExplorerConnectionsChangedEvent> onConnections = (s, e) => connections++;
+			ObjectExplorer.ObjectExplorer.OnConnectionsChanged += onConnections;
+			ObjectExplorer.ObjectExplorer.HookUpEvents();
+
+			Assert.Null(ObjectExplorer.ObjectExplorer.ServerNodes);
+			studio.ObjectExplorer.ConnectToServer(StandInHost.Connection("srv2", null, null));
+			Assert.Equal(new[] { "srv2" }, ObjectExplorer.ObjectExplorer.ServerNodes.Select(s => s.Name));
+			ObjectExplorer.ObjectExplorer.UnHookEvents();
+			studio.ObjectExplorer.ConnectToServer(StandInHost.Connection("srv3", null, null));
+			ObjectExplorer.ObjectExplorer.OnConnectionsChanged -= onConnections;
+			studio.MainWindow.Form.Dispose();
+
+			Assert.Equal(1, connections);
+		}
+
+		[Fact]
 		public void ServerNodes_AndTheDatabasesOfEach()
 		{
 			m_Studio.ObjectExplorer.Disconnect((ExplorerHierarchyNode) Tree.Nodes[0]);

@@ -1,6 +1,5 @@
 // Stand-in: part of the plain stand-in for the SSMS shell (see README.md), not SSMS's own code.
 using System;
-using Microsoft.SqlServer.Management.UI.VSIntegration;
 using Microsoft.SqlServer.Management.UI.VSIntegration.Editors;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 
@@ -8,8 +7,7 @@ namespace SqlWorkbench.Shell
 {
 	/// <summary>
 	/// SSMS's packages: Object Explorer, docked in the main window, and the query windows' script
-	/// factory. Like shell packages they start on first use; starting registers their services and
-	/// makes this the shell that ServiceCache reaches.
+	/// factory. Like shell packages they start on first use; starting registers their services.
 	/// </summary>
 	public partial class Studio : IServiceProvider
 	{
@@ -36,6 +34,7 @@ namespace SqlWorkbench.Shell
 
 		public object GetService(Type serviceType)
 		{
+			StartPackages();
 			object service;
 			m_Services.TryGetValue(serviceType.GUID, out service);
 			return service;
@@ -50,7 +49,6 @@ namespace SqlWorkbench.Shell
 			AddService(typeof(IObjectExplorerService), m_ObjectExplorer);
 			m_ScriptFactory = new ScriptFactory(this);
 			AddService(typeof(ScriptFactory), m_ScriptFactory);
-			ServiceCache.ServiceProvider = this;
 		}
 	}
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using EnvDTE80;
+using Microsoft.SqlServer.Management.UI.VSIntegration;
 
 namespace SqlWorkbench.Shell
 {
@@ -22,6 +23,7 @@ namespace SqlWorkbench.Shell
 		{
 			m_MainWindow = new StudioWindow(new Form { Text = "Microsoft SQL Server Management Studio", Width = 900, Height = 600 });
 			AddUIShell();
+			ServiceCache.ServiceProvider = this;
 		}
 
 		/// <summary>

@@ -9,7 +9,7 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration
 	public static class ServiceCache
 	{
 		/// <summary>
-		/// Set by the shell as it starts its packages.
+		/// Set by the shell as it starts, before any add-in is loaded.
 		/// </summary>
 		public static IServiceProvider ServiceProvider { get; set; }
 	}
