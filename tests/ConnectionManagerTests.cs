@@ -87,8 +87,11 @@ namespace ZalriLio.SharedSSMS.Tests
 		}
 
 		[Fact]
-		public void ConnectionString_AndSqlConnection_CarryEveryPart()
+		public void ConnectionString_AndSqlConnection_CarryThePartsGiven()
 		{
+			var integrated = new ConnectionProperties { ServerName = "srv1", DatabaseName = "Sales", IntegratedSecurity = true };
+			Assert.Equal("Data Source=srv1;Initial Catalog=Sales;Integrated Security=True", integrated.ConnectionString());
+
 			var connection = new ConnectionProperties { ServerName = "srv1", DatabaseName = "Sales", UserName = "sa", Password = "secret", ApplicationName = "Add-in" };
 
 			var builder = new SqlConnectionStringBuilder(connection.ConnectionString());

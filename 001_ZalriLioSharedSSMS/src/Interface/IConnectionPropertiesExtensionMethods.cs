@@ -32,17 +32,20 @@ namespace ZalriLio.SharedSSMS.Interface
 		public static string ConnectionString(this IConnectionProperties connectionProperties)
 		{
 			// SqlConnectionStringBuilder quotes the values, and it throws ArgumentNullException
-			// when a string property is set to null, so every one of these fields must be
-			// non-null.
+			// when a string property is set to null, so the server and database must be non-null
+			// and the login and application name are set only when given.
 			var builder = new SqlConnectionStringBuilder
 			{
 				DataSource = connectionProperties.ServerName,
 				InitialCatalog = connectionProperties.DatabaseName,
-				IntegratedSecurity = connectionProperties.IntegratedSecurity,
-				UserID = connectionProperties.UserName,
-				Password = connectionProperties.Password,
-				ApplicationName = connectionProperties.ApplicationName
+				IntegratedSecurity = connectionProperties.IntegratedSecurity
 			};
+			if (connectionProperties.UserName != null)
+				builder.UserID = connectionProperties.UserName;
+			if (connectionProperties.Password != null)
+				builder.Password = connectionProperties.Password;
+			if (connectionProperties.ApplicationName != null)
+				builder.ApplicationName = connectionProperties.ApplicationName;
 
 			return builder.ConnectionString;
 		}

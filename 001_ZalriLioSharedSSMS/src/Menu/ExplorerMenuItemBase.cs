@@ -43,22 +43,30 @@ namespace ZalriLio.SharedSSMS.Menu
         [DllImport("Gdi32.dll", EntryPoint = "SelectObject")]
         private static extern int SelectObject(int hdc, int hgdiobj);
 
+        [DllImport("Gdi32.dll", EntryPoint = "DeleteObject")]
+        private static extern int DeleteObject(int hObject);
+
         /// <summary>
         /// Selects the menu font into the device context before measuring, so the width matches
-        /// what DrawMenuText will paint; the context is always released even if a call throws.
+        /// what DrawMenuText will paint; the font is deselected and deleted and the context released
+        /// even if a call throws.
         /// </summary>
         private static Size MeasureMenuText(string text, Graphics graphics)
         {
             var hDC = graphics.GetHdc();
+            var hFont = SystemInformation.MenuFont.ToHfont();
+            var hOldFont = 0;
             try
             {
-                SelectObject(hDC.ToInt32(), SystemInformation.MenuFont.ToHfont().ToInt32());
+                hOldFont = SelectObject(hDC.ToInt32(), hFont.ToInt32());
                 TextSize size;
                 GetTextExtentPoint32(hDC.ToInt32(), text, text.Length, out size);
                 return new Size(size.cx, size.cy);
             }
             finally
             {
+                SelectObject(hDC.ToInt32(), hOldFont);
+                DeleteObject(hFont.ToInt32());
                 graphics.ReleaseHdc();
             }
         }
@@ -70,17 +78,21 @@ namespace ZalriLio.SharedSSMS.Menu
         private static void DrawMenuText(string text, PointF location, Graphics graphics, bool highlighted)
         {
             var hDC = graphics.GetHdc();
+            var hFont = SystemInformation.MenuFont.ToHfont();
+            var hOldFont = 0;
             try
             {
                 var color = GetSysColor(highlighted ? c_ColorHighlighttext : c_ColorMenutext);
 
-                SelectObject(hDC.ToInt32(), SystemInformation.MenuFont.ToHfont().ToInt32());
+                hOldFont = SelectObject(hDC.ToInt32(), hFont.ToInt32());
                 SetBkMode(hDC.ToInt32(), c_Transparent);
                 SetTextColor(hDC.ToInt32(), color);
                 TextOut(hDC.ToInt32(), (int)location.X, (int)location.Y, text, text.Length);
             }
             finally
             {
+                SelectObject(hDC.ToInt32(), hOldFont);
+                DeleteObject(hFont.ToInt32());
                 graphics.ReleaseHdc();
             }
         }
@@ -92,12 +104,14 @@ namespace ZalriLio.SharedSSMS.Menu
             e.ItemHeight = SystemInformation.MenuHeight - 1;
 
             // measure the text with the menu font, as standard menu items do
-            Image image = new Bitmap(10, 10);
+            using (Image image = new Bitmap(10, 10))
             // A throwaway bitmap supplies a Graphics to measure with, since the measure event
             // provides none.
-            Graphics graphics = Graphics.FromImage(image);
-            SizeF size = MeasureMenuText(ItemText, graphics);
-            e.ItemWidth = (int)size.Width;
+            using (Graphics graphics = Graphics.FromImage(image))
+            {
+                SizeF size = MeasureMenuText(ItemText, graphics);
+                e.ItemWidth = (int)size.Width;
+            }
         }
 
 

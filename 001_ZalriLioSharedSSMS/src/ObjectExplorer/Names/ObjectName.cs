@@ -60,12 +60,13 @@ namespace ZalriLio.SharedSSMS.ObjectExplorer.Names
         }
 
         /// <summary>
-        /// Equality is decided by GetHashCode alone, so it has the same non-null preconditions as
-        /// GetHashCode.
+        /// Compares the parts that GetHashCode combines; DatabaseProviderName must be non-null.
         /// </summary>
         public override bool Equals(object obj)
         {
-            return obj != null && GetHashCode() == obj.GetHashCode();
+            var other = obj as ObjectName;
+            return other != null && DatabaseProviderName.Server == other.DatabaseProviderName.Server && DatabaseProviderName.Database == other.DatabaseProviderName.Database
+                && Schema == other.Schema && Object == other.Object && ID == other.ID && Type == other.Type;
         }
 
         public IEnumerable<IObjectExplorerHierarchyLevel> GetHierarchyLevels()
